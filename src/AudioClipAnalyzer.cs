@@ -6,7 +6,7 @@ using UnityEngine;
 public class AudioClipAnalyzer : MonoBehaviour
 {
     private const int SAMPLE_SIZE = 4096;
-    private const int BANDS_AMOUNT = 16;
+    private const int BANDS_AMOUNT = 11;
     public float rmsValue;
     public float dbValue;
     public float pitchValue;
@@ -59,6 +59,17 @@ public class AudioClipAnalyzer : MonoBehaviour
 
         source.GetSpectrumData(spectrum, 0, FFTWindow.Blackman);
 
+        // The pitch is the frequency of the loudest bin; the bins span 0 to half the sample rate.
+        int loudest = 0;
+        for (i = 1; i < SAMPLE_SIZE; i++)
+        {
+            if (spectrum[i] > spectrum[loudest])
+            {
+                loudest = i;
+            }
+        }
+        pitchValue = loudest * (sampleRate / 2) / SAMPLE_SIZE;
+
         UpdateFrequencyBand();
     }
 
@@ -87,8 +98,33 @@ public class AudioClipAnalyzer : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows the samples as amnVisual bars, made once beside this object; each bar's height is the
+    /// mean loudness of its share of the samples.
+    /// </summary>
     public void Visualize(float[] samples)
     {
+        if (visualList == null)
+        {
+            visualList = new Transform[amnVisual];
+            visualScale = new float[amnVisual];
+            for (int i = 0; i < amnVisual; i++)
+            {
+                visualList[i] = new GameObject("Bar " + i).transform;
+                visualList[i].position = transform.position + Vector3.right * i;
+            }
+        }
 
+        int share = samples.Length / amnVisual;
+        for (int i = 0; i < amnVisual; i++)
+        {
+            float sum = 0;
+            for (int j = 0; j < share; j++)
+            {
+                sum += Mathf.Abs(samples[i * share + j]);
+            }
+            visualScale[i] = sum / share;
+            visualList[i].localScale = new Vector3(1, visualScale[i], 1);
+        }
     }
 }

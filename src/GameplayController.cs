@@ -69,6 +69,7 @@ public class GameplayController : MonoBehaviour
                 break;
             case Gamestate.RecordAttack:
                 ui.EnableUI(state, playerLeftAttacks);
+                microphoneController.Record(true);
                 // Recording states advance by themselves after the microphone's recording length.
                 // The Ready states wait for a button press.
                 StartCoroutine(AttackRecording(microphoneController.recordingLength, playerLeftAttacks));
@@ -80,6 +81,7 @@ public class GameplayController : MonoBehaviour
                 break;
             case Gamestate.RecordDefence:
                 ui.EnableUI(state, playerLeftAttacks);
+                microphoneController.Record(false);
                 StartCoroutine(DefenceRecording(microphoneController.recordingLength, playerLeftAttacks));
                 break;
             case Gamestate.Battle:

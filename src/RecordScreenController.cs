@@ -23,12 +23,14 @@ public class RecordScreenController : MonoBehaviour
     public void OnRecordPlayer1Press()
     {
         // Player 1's controls stay off while recording; player 2's appear after recordingLength.
+        microphoneController.Record(true);
         EnableUIDelayed(microphoneController.recordingLength, 1, 2);
     }
     
     public void OnRecordPlayer2Press()
     {
         // Waits for player 2's recording to finish before loading build index 2.
+        microphoneController.Record(false);
         LoadSceneDelayed(microphoneController.recordingLength, 2);
     }
 

@@ -14,7 +14,7 @@ public class TowerAttackRight : MonoBehaviour
     public void Attack(float directionPresentage)
     {
         UpdateRotation(directionPresentage);
-        CheckForHit(Quaternion.AngleAxis(transform.rotation.eulerAngles.z, Vector3.forward) * Vector2.right);
+        CheckForHit(Quaternion.AngleAxis(transform.rotation.eulerAngles.z, Vector3.forward) * Vector2.left);
     }
 
     private void UpdateRotation(float presentage)

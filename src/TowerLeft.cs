@@ -52,8 +52,8 @@ public class TowerLeft : MonoBehaviour
         health--;
         if (health < 1)
         {
-            AudioClip clip = onLoseAudioClips[UnityEngine.Random.Range(0, onLoseAudioClips.Length - 1)];
-            FindObjectOfType<GameplayController>().audioSource.clip = null;
+            AudioClip clip = onLoseAudioClips[UnityEngine.Random.Range(0, onLoseAudioClips.Length)];
+            FindObjectOfType<GameplayController>().audioSource.clip = clip;
             FindObjectOfType<GameplayController>().audioSource.Play();
 
             // An inactive object's collider no longer takes raycast hits, and its FixedUpdate

@@ -53,7 +53,8 @@ public class TowerRight : MonoBehaviour
         health--;
         if (health < 1)
         {
-            FindObjectOfType<GameplayController>().audioSource.clip = null;
+            AudioClip clip = onLoseAudioClips[UnityEngine.Random.Range(0, onLoseAudioClips.Length)];
+            FindObjectOfType<GameplayController>().audioSource.clip = clip;
             FindObjectOfType<GameplayController>().audioSource.Play();
 
             // Deactivating removes its collider from raycasts and stops its FixedUpdate.
