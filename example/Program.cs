@@ -30,10 +30,14 @@ for (int battles = 0; battles < 4;)
         }
     }
     GameplayController game = Scenes.game;
+    if (game == null)
+    {
+        continue;
+    }
     TowerLeft left = Scenes.left;
     TowerRight right = Scenes.right;
-    bool fallen = game != null && !(left.gameObject.activeSelf && right.gameObject.activeSelf);
-    if (game == null || (game.gamestate == state && !fallen))
+    bool fallen = !(left.gameObject.activeSelf && right.gameObject.activeSelf);
+    if (game.gamestate == state && !fallen)
     {
         continue;
     }

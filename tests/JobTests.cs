@@ -46,9 +46,9 @@ public class JobTests : SceneTest
     public void ToneHeardDuringRecordAttackPlaysBackInBattle()
     {
         string wav = Path.GetTempFileName();
-        using (WaveFileWriter writer = new WaveFileWriter(wav, WaveFormat.CreateIeeeFloatWaveFormat(48000, 1)))
+        using (WaveFileWriter writer = new WaveFileWriter(wav, WaveFormat.CreateIeeeFloatWaveFormat(44100, 1)))
         {
-            float[] tone = new float[48000 * 6];
+            float[] tone = new float[44100 * 6];
             Tone(440, 6).GetData(tone, 0);
             writer.WriteSamples(tone, 0, tone.Length);
         }

@@ -60,8 +60,12 @@ namespace UnityEngine
         public void GetOutputData(float[] samples, int channel)
         {
             Array.Clear(samples);
+            if (!isPlaying)
+            {
+                return;
+            }
             int rate = AudioSettings.outputSampleRate;
-            for (int i = 0; isPlaying && i < samples.Length; i++)
+            for (int i = 0; i < samples.Length; i++)
             {
                 double t = Engine.now - startedAt - (double)(samples.Length - i) / rate;
                 long index = (long)Math.Floor(t * clip.frequency);
