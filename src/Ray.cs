@@ -105,16 +105,16 @@ public class Ray : MonoBehaviour
       
       //Clamp z rotation
       
-      if (transform.localRotation.eulerAngles.z > rotationMax)
+      if (transform.localRotation.eulerAngles.z > rotationMax && transform.localRotation.eulerAngles.z < 180)
       {
-         // eulerAngles.z is reported in 0..360, so any angle past rotationMax is pulled back to
-         // it.
+         // eulerAngles.z is reported in 0..360: an angle past rotationMax is pulled back to it,
+         // and one that a step down took past 0, near 360, goes back to 0.
          transform.localRotation = Quaternion.Euler(
             transform.localRotation.x,
             transform.localRotation.y,
             rotationMax);
       }
-      else if (transform.localRotation.eulerAngles.z < 0)
+      else if (transform.localRotation.eulerAngles.z > 180)
       {
          transform.localRotation = Quaternion.Euler(
             transform.localRotation.x,
@@ -138,5 +138,6 @@ public class Ray : MonoBehaviour
       lr.SetPosition(0, start);
       lr.SetPosition(1, end);
       GameObject.Destroy(myLine, duration);
+      GameObject.Destroy(lr.sharedMaterial, duration);
    }
 }

@@ -31,7 +31,7 @@ public class TowerAttackLeft : MonoBehaviour
             if (target > transform.localRotation.eulerAngles.z + 1) {
                 //Up
                 transform.Rotate(new Vector3(0, 0, 1), moveSpeed, Space.Self);
-            } else if(target < transform.localRotation.eulerAngles.z + 1) {
+            } else if(target < transform.localRotation.eulerAngles.z - 1) {
                 //Down
                 transform.Rotate(new Vector3(0, 0, 1), -moveSpeed, Space.Self);
             }
@@ -40,11 +40,12 @@ public class TowerAttackLeft : MonoBehaviour
             //Stay
         }
 
-        // Caps the tilt at 30 degrees, beyond rotationMax.
-        if(transform.localRotation.eulerAngles.z > 30)
+        // Caps the tilt at 30 degrees, beyond rotationMax. eulerAngles.z is in 0..360, so a step
+        // down past 0 reads near 360 and goes back to 0.
+        if(transform.localRotation.eulerAngles.z > 30 && transform.localRotation.eulerAngles.z < 180)
         {
             transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, 30);
-        }else if(transform.localRotation.eulerAngles.z < 0)
+        }else if(transform.localRotation.eulerAngles.z > 180)
         {
             transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, 0);
         }
@@ -93,5 +94,6 @@ public class TowerAttackLeft : MonoBehaviour
         lr.SetPosition(0, start);
         lr.SetPosition(1, end);
         GameObject.Destroy(myLine, duration);
+        GameObject.Destroy(lr.sharedMaterial, duration);
     }
 }

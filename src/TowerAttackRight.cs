@@ -44,13 +44,12 @@ public class TowerAttackRight : MonoBehaviour
         }
 
         Debug.Log("rotation z : " + transform.localRotation.eulerAngles.z);
-        // Any angle strictly between 0 and 335 snaps to 345, not to 335. e.g. 340 stays, 10
-        // becomes 345.
+        // Any angle strictly between 0 and 335 is clamped to 335. e.g. 340 stays, 10 becomes 335.
         if (transform.localRotation.eulerAngles.z > 0)
         {
             if (transform.localRotation.eulerAngles.z < 335)
             {
-                transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, 345);
+                transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, 335);
             }
         }
     }
@@ -95,5 +94,6 @@ public class TowerAttackRight : MonoBehaviour
         lr.SetPosition(0, start);
         lr.SetPosition(1, end);
         GameObject.Destroy(myLine, duration);
+        GameObject.Destroy(lr.sharedMaterial, duration);
     }
 }

@@ -88,7 +88,7 @@ public class JobTests : SceneTest
         Run(1);
         Assert.InRange(Scenes.left.towerAttack.transform.eulerAngles.z, 12.5f, 14.5f);
         Assert.Equal(9, Scenes.left.towerAttack.hitParticle.transform.position.x, 0.01f);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<LineRenderer>());
+        Material line = UnityEngine.Object.FindObjectOfType<LineRenderer>().material;
         Assert.InRange(Scenes.right.health, 1, 99);
         Assert.Equal(100, Scenes.left.health);
 
@@ -99,6 +99,7 @@ public class JobTests : SceneTest
         Assert.InRange(Scenes.right.towerAttack.transform.eulerAngles.z, 344.5f, 346.5f);
         Assert.Equal(-9, Scenes.right.towerAttack.hitParticle.transform.position.x, 0.01f);
         Assert.InRange(Scenes.left.health, 1, 99);
+        Assert.False(line);
     }
 
     [Fact]
@@ -139,6 +140,7 @@ public class JobTests : SceneTest
     public void RayFollowsTheAttackLevelAndDamagesATowerLeft()
     {
         PlayInBattle(Tone(500, 2), null);
+        Scenes.left.attacking = false;
         Scenes.left.transform.position = new Vector3(15, 5, 0);
         Ray ray = new GameObject("Ray").AddComponent<Ray>();
         ray.transform.position = new Vector3(12, 0, 0);
@@ -148,6 +150,9 @@ public class JobTests : SceneTest
         Assert.InRange(ray.transform.eulerAngles.z, 14.5f, 15.5f);
         Assert.Equal(14, ray.particle.transform.position.x, 0.01f);
         Assert.InRange(Scenes.left.health, 1, 99);
+        Material line = UnityEngine.Object.FindObjectOfType<LineRenderer>().material;
+        Run(0.2f);
+        Assert.False(line);
     }
 
     [Fact]

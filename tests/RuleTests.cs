@@ -46,6 +46,16 @@ public class RuleTests : SceneTest
         }
         Assert.Equal(30, left.transform.eulerAngles.z, 0.01f);
         Assert.Equal(5, shield.transform.position.y);
+
+        // A step down past 0 stops at 0, not at the top.
+        left.moveSpeed = 2;
+        left.transform.rotation = Quaternion.Euler(0, 0, 1.5f);
+        left.Attack(0.01f);
+        Assert.Equal(0, left.transform.eulerAngles.z, 0.01f);
+        Ray ray = new GameObject().AddComponent<Ray>();
+        ray.transform.rotation = Quaternion.Euler(0, 0, 0.2f);
+        Engine.Step(0.02f);
+        Assert.Equal(0, ray.transform.eulerAngles.z, 0.01f);
     }
 
     [Fact]

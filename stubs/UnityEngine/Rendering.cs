@@ -33,6 +33,8 @@ namespace UnityEngine
             get => shared ??= new Material(null);
             set => shared = value;
         }
+
+        public Material sharedMaterial => shared;
     }
 
     public class LineRenderer : Renderer
