@@ -47,7 +47,6 @@ public class Ray : MonoBehaviour
       if (hit.collider != null)
       {
          Vector2 end = hit.point;
-         float height = Mathf.Abs(hit.point.y - transform.position.y);
          // Moved only on a hit, so after a miss the particle stays at the last hit point.
          particle.transform.position = hit.point;
          if (hit.collider.gameObject.GetComponent<TowerLeft>())

@@ -60,7 +60,6 @@ public class TowerAttackLeft : MonoBehaviour
         if(hit.collider != null)
         {
             Vector2 hitPos = hit.point;
-            float distance = Mathf.Abs(hit.point.y - transform.position.y);
 
             DrawLine(transform.position, hitPos, Color.white, 0.1f);
 

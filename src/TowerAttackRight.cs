@@ -63,7 +63,6 @@ public class TowerAttackRight : MonoBehaviour
         if (hit.collider != null)
         {
             Vector2 hitPos = hit.point;
-            float distance = Mathf.Abs(hit.point.y - transform.position.y);
 
             DrawLine(transform.position, hitPos, Color.white, 0.1f);
 
