@@ -24,7 +24,7 @@ public class Ray : MonoBehaviour
       if (audioLevelsToFloat == null)
       {
          // Falls back to the first AudioLevelsToFloat in the scene when none is assigned.
-         audioLevelsToFloat = FindObjectOfType(typeof(AudioLevelsToFloat)) as AudioLevelsToFloat;
+         audioLevelsToFloat = FindObjectOfType<AudioLevelsToFloat>();
       }
       
       UpdateRotationPresentage();

@@ -21,7 +21,7 @@ public class TowerLeft : MonoBehaviour
         // Falls back to the first AudioLevelsToFloat in the scene when none is assigned.
         if (audioLevelsToFloat == null)
         {
-            audioLevelsToFloat = FindObjectOfType(typeof(AudioLevelsToFloat)) as AudioLevelsToFloat;
+            audioLevelsToFloat = FindObjectOfType<AudioLevelsToFloat>();
         }
     }
 

@@ -22,7 +22,7 @@ public class TowerRight : MonoBehaviour
         if (audioLevelsToFloat == null)
         {
             // Falls back to the first AudioLevelsToFloat in the scene when none is assigned.
-            audioLevelsToFloat = FindObjectOfType(typeof(AudioLevelsToFloat)) as AudioLevelsToFloat;
+            audioLevelsToFloat = FindObjectOfType<AudioLevelsToFloat>();
         }
     }
 

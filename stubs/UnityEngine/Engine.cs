@@ -104,10 +104,8 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) => Engine.destroys.Add((obj, Engine.now + t));
 
         /// <summary>The first component of that type on an active object of the scene.</summary>
-        public static Object FindObjectOfType(Type type) =>
-            Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
-
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T FindObjectOfType<T>() where T : Object =>
+            Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
