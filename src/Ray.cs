@@ -1,6 +1,4 @@
 using UnityEngine;
-using Vector2 = UnityEngine.Vector2;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Swings the beam up to rotationMax degrees with the attack level and damages any TowerLeft it
@@ -43,7 +41,7 @@ public class Ray : MonoBehaviour
 
    void CheckForHit(Vector2 direction)
    {
-      UnityEngine.RaycastHit2D hit = UnityEngine.Physics2D.Raycast(transform.position, direction);
+      RaycastHit2D hit = Physics2D.Raycast(transform.position, direction);
       if (hit.collider != null)
       {
          Vector2 end = hit.point;
