@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Gamestate = GameplayController.Gamestate;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that the game rests on.</summary>
 public class RuleTests : SceneTest
 {
     [Theory]

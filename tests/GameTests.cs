@@ -9,8 +9,8 @@ using UnityEngine;
 using Xunit;
 using Gamestate = GameplayController.Gamestate;
 
-/// <summary>One test for each job of GAME.md, on the example's scenes where the job runs in one.</summary>
-public class JobTests : SceneTest
+/// <summary>One test for each thing the game does, on the example's scenes where it runs in one.</summary>
+public class GameTests : SceneTest
 {
     [Fact]
     public void TurnCycleEndsWithPlayer2Attacking()
