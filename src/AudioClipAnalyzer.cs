@@ -84,8 +84,8 @@ public class AudioClipAnalyzer : MonoBehaviour
         {
             float avarage = 0;
             // Band widths double: 2, 4, 8 bins and so on.
-            int samples = (int)Mathf.Pow(2, i) * 2;
-            for (int j = 0; j < samples; j++)
+            int binCount = (int)Mathf.Pow(2, i) * 2;
+            for (int j = 0; j < binCount; j++)
             {
                 // Each bin is weighted by its index, so higher bins count more.
                 avarage += spectrum[count] * (count);

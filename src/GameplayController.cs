@@ -146,10 +146,10 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     public void WaitForSeconds(double seconds)
     {
-        System.DateTime dateTimeVar = System.DateTime.Now +
+        System.DateTime endTime = System.DateTime.Now +
           System.TimeSpan.FromSeconds(seconds);
         do
         {
-        } while (System.DateTime.Now < dateTimeVar);
+        } while (System.DateTime.Now < endTime);
     }
 }
